@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
-using Hierarch_Perception;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Windows.Threading;

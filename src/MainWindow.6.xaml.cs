@@ -28,8 +28,6 @@ using System.Xml;
 using System.Reflection;
 using System.Deployment.Application;
 using System.Windows.Shell;
-using NBug;
-using NBug.Core.UI;
 
 namespace PelriTia
 {

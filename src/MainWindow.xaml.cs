@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using NBug;
 using Newtonsoft.Json;
 
 namespace PelriTia

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Xml;
-using NBug;
 using System.Windows.Forms;
 
 namespace PelriTia {

@@ -2,14 +2,10 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml;
-using static PelriTia.GlobalConstants;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Linq;
-using NBug;
 using Newtonsoft.Json;
-using static PelriTia.JasonHelper;
-using static PelriTia.MasterOutletSingleton;
 
 namespace PelriTia
 {

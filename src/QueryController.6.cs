@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FMPerception;
 
 namespace PelriTia
 {
     /// <summary>
     /// Handle queries made programmatically against the loaded fmp12.xml Document.
     /// </summary>
-    public class QueryController
+    public partial class QueryController
     {
         /// <summary>
         /// Create a name suitable for inclusion in a Browser Table Row from a specified XMLNode and a specified code.

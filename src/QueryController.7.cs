@@ -1,10 +1,8 @@
 using System.Collections.ObjectModel;
-using NBug;
 using System.Diagnostics;
 using System.Linq;
 using System.Xml;
 using System.Collections.Generic;
-using FMPerception;
 
 namespace PelriTia
 {

@@ -218,50 +218,6 @@ namespace PelriTia {
             Trace.WriteLine("Done");
         }
 
-        public class JSONNodeStructure {
-            public string name;
-            public string fileName;
-            public string fmpid;
-            public List<JSONNodeStructure> parents;
-            public List<JSONNodeStructure> children;
-            public bool remote;
-            public string url;
-            public bool fullaccess;
-
-            public JSONNodeStructure() {
-                this.parents = new List<JSONNodeStructure>();
-                this.children = new List<JSONNodeStructure>();
-            }
-
-            public Dictionary<string, object> toJSON(List<string> FMPIDs) {
-                var results = new Dictionary<string, object>();
-                results["fmpid"] = FMPIDs.IndexOf(this.fmpid);
-                results["url"] = this.url;
-                results["name"] = this.name;
-                results["fullaccess"] = this.fullaccess;
-                results["remote"] = this.remote;
-
-                var itemsArray = children.ConvertAll(obj => obj.toJSON(FMPIDs));
-                results["children"] = itemsArray;
-
-                return results;
-            }
-        }
-
-        public class NodeGraphRecursiveMemory {
-            public List<BrowserItem> flatBrowserItems;
-            public List<string> FMPIDs;
-            public string referenceFileName;
-
-            public List<XmlNode> nodesChecked;
-
-            public NodeGraphRecursiveMemory() {
-                flatBrowserItems = new List<BrowserItem>();
-                FMPIDs = new List<string>();
-                nodesChecked = new List<XmlNode>();
-            }
-        }
-
         public Tuple<ObservableCollection<BrowserItem>, string> buildScriptCallNodeTree(XmlNode startNode) {
             // The pre-cache is built on first use and reused by every later graph.
             if (this.scriptReferencesPreCache.Count() == 0) {

@@ -1,5 +1,3 @@
-using FMPerception.Controllers;
-using NBug;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using FolderBrowserEx.Implementation;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Dynamic;

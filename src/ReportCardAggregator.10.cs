@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Xml;
 using System.Collections.ObjectModel;
-using NBug.Enums;
 using System.Windows;
 
 namespace PelriTia

@@ -10,9 +10,6 @@ namespace PelriTia
 
 	partial class ReportCardAggregator
 	{
-		public QueryController myQueryController;
-		private string indentSpaces;
-		private QueryMemory currentQueryMemory;
 
 		private Block generateLayoutBlock(List<XmlNode> targetNodes)
 		{

@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
-using NBug;
 using System.Windows.Markup;
 using System.IO;
 using Newtonsoft.Json;

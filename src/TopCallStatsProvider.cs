@@ -1,4 +1,3 @@
-using NBug;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;

@@ -11,7 +11,6 @@ using System.Linq;
 using System.Reflection;
 using System.IO;
 using System.Threading.Tasks;
-using NBug;
 using System.Windows.Input;
 
 namespace PelriTia

@@ -14,8 +14,6 @@ using System.Web.UI.WebControls;
 using Newtonsoft.Json;
 using System.Security.Policy;
 using System.Windows.Input.Manipulations;
-using static PelriTia.PerfectCollection;
-using static PelriTia.Diagram;
 
 namespace PelriTia
 {
