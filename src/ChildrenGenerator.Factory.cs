@@ -219,6 +219,7 @@ namespace PelriTia
 							{ // there's a completed idxSubGroup, let's append it to children
 								BrowserItem idxSubGroup = new BrowserItem(idx, idx, XMLQueryType.TopCallStatsLogGroup_Sample, null, this, new ObservableCollection<BrowserItem>());
 								idxSubGroup.children = topCallStatsProvider.linesToBrowserItems(lineAccumulator, this);
+								idxSubGroup.detailsPulled = true;
 								idxSubGroup.detailData.union(topCallStatsProvider.detailDataForGroup(lineAccumulator));
 								children.Add(idxSubGroup);
 							}
@@ -232,6 +233,7 @@ namespace PelriTia
 					{ // final check to see if there's a running idxSubGroup we've missed
 						BrowserItem idxSubGroup = new BrowserItem(idx, idx, XMLQueryType.TopCallStatsLogGroup_Sample, null, this, new ObservableCollection<BrowserItem>());
 						idxSubGroup.children = topCallStatsProvider.linesToBrowserItems(lineAccumulator, this);
+						idxSubGroup.detailsPulled = true;
 						idxSubGroup.detailData.union(topCallStatsProvider.detailDataForGroup(lineAccumulator));
 						children.Add(idxSubGroup);
 					}
@@ -253,6 +255,7 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.operation == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
+						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					System.Diagnostics.Trace.WriteLine($"{DateTime.Now} - TopCallStatsLogCollection_Operation - BROWSER ITEMS POPULATED - DONE **********************");
@@ -279,6 +282,7 @@ namespace PelriTia
 							{ // there's a completed idxSubGroup, let's append it to children
 								BrowserItem idxSubGroup = new BrowserItem(idx, idx, XMLQueryType.TopCallStatsLogGroup_Target, null, this, new ObservableCollection<BrowserItem>());
 								idxSubGroup.children = topCallStatsProvider.linesToBrowserItems(lineAccumulator, this);
+								idxSubGroup.detailsPulled = true;
 								idxSubGroup.detailData.union(topCallStatsProvider.detailDataForGroup(lineAccumulator));
 								children.Add(idxSubGroup);
 							}
@@ -290,6 +294,7 @@ namespace PelriTia
 					{ // final check to see if there's a running idxSubGroup we've missed
 						BrowserItem idxSubGroup = new BrowserItem(idx, idx, XMLQueryType.TopCallStatsLogGroup_Target, null, this, new ObservableCollection<BrowserItem>());
 						idxSubGroup.children = topCallStatsProvider.linesToBrowserItems(lineAccumulator, this);
+						idxSubGroup.detailsPulled = true;
 						idxSubGroup.detailData.union(topCallStatsProvider.detailDataForGroup(lineAccumulator));
 						children.Add(idxSubGroup);
 					}
@@ -331,6 +336,7 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.clientUser == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
+						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					break;
@@ -341,6 +347,7 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.clientIP == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
+						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					break;
@@ -352,6 +359,7 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.clientMachine == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
+						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					break;
@@ -362,6 +370,7 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.clientName == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
+						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					break;

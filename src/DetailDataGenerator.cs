@@ -1745,7 +1745,7 @@ namespace PelriTia
 
                     // Repeated occurrence names are dropped while the path order is kept, then one
                     // name is shown per line.
-                    string strict__relationshipString = ListExtension.uniqueElementsMaintainingOrder(stepsTuple.toNames).ConvertAll((obj) => {
+                    string strict__relationshipString = ListExtensionForTCS.uniqueValues(stepsTuple.toNames).ConvertAll((obj) => {
                         return obj;
                     }).joinWithSeparator("\r");
 
@@ -1920,7 +1920,7 @@ namespace PelriTia
 
 
 
-                    strict__relationshipString = ListExtension.uniqueElementsMaintainingOrder(portalTuple.toNames).ConvertAll((obj) => {
+                    strict__relationshipString = ListExtensionForTCS.uniqueValues(portalTuple.toNames).ConvertAll((obj) => {
                         return obj;
                     }).joinWithSeparator("\r");
                   
@@ -2002,7 +2002,7 @@ namespace PelriTia
 
                     // Occurrence chains from every field in the text are merged, with duplicates
                     // removed in order of first appearance.
-                    string strict__relationshipString__UPDATED = ListExtension.uniqueElementsMaintainingOrder(allFieldReferenceRelationshipStrings).ConvertAll((obj) => {
+                    string strict__relationshipString__UPDATED = ListExtensionForTCS.uniqueValues(allFieldReferenceRelationshipStrings).ConvertAll((obj) => {
                             return obj;
                         }).joinWithSeparator("\r");
 

@@ -8,7 +8,7 @@ using System.Xml.XPath;
 
 namespace PelriTia {
 	/// <summary>Class to attach FileMaker-specific display and logic, particularly: Display names, validation logic, special nodes, outline fragments, etc.</summary>
-	public class FileMakerSpecificLogicData
+	public static class FileMakerSpecificLogicData
 	{
 
 		#region WebView Options
@@ -1790,7 +1790,7 @@ namespace PelriTia {
     /// <summary>
     /// This receives the generic type and provides the FileMaker specific one for display purposes, only.
     /// </summary>
-    public static string fileMakerMetaFieldType(string dataType, string fieldType) {
+    public static string fileMakerMetaFieldType(this string dataType, string fieldType) {
       // The display type depends first on the field kind and only then on the storage data type.
       switch (fieldType) {
         case "Normal":
@@ -1836,7 +1836,7 @@ namespace PelriTia {
     /// <summary>
     /// This is used to allow combinations of Text-(ESS) which are used for ESS items to render correctly
     /// </summary>
-    public static XMLQueryType tableFieldEnumerationForFieldType(string fieldType) {
+    public static XMLQueryType tableFieldEnumerationForFieldType(this string fieldType) {
       // Both "TimeStamp" and "Timestamp" are accepted, because either spelling can reach this
       // method.
       switch (fieldType) {
@@ -1897,7 +1897,7 @@ namespace PelriTia {
     /// <summary>
     /// This is used to allow web viewers and charts to be recognized on layouts
     /// </summary>
-    public static XMLQueryType layoutObjectEnumerationForExternalObjectType(string objectType) {
+    public static XMLQueryType layoutObjectEnumerationForExternalObjectType(this string objectType) {
       // External objects carry their real kind in a separate code, and only the web viewer and
       // chart codes are recognized. Any other code is shown as an unknown object.
       switch (objectType) {
@@ -1913,7 +1913,7 @@ namespace PelriTia {
     /// <summary>
     /// This lets us know which category to append a layout object to
     /// </summary>
-    public static XMLQueryType layoutObjectEnumerationForLayoutObjectType(string objectType) {
+    public static XMLQueryType layoutObjectEnumerationForLayoutObjectType(this string objectType) {
       switch (objectType) {
         case "Field":
           return XMLQueryType.LayoutObjectField;

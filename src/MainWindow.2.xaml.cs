@@ -561,7 +561,7 @@ namespace PelriTia {
       // split is applied before the import handlers attached below.
       Loaded += ( s , e ) => {
         // Determine combined width presently present between cells, assign it to grid column count in correct configuration
-        double totalUsedWidth = GridColumn1.ActualWidth + GridColumn2.ActualWidth;
+        double totalUsedWidth = GridColumn1.ActualWidth + GridColumn3.ActualWidth;
         // Both widths are star values, so they act as proportions of the space the two columns
         // already share. For example, with actual widths of 300 and 900 (1200 in total) and a
         // target of 120, the columns become 120* and 1080*, a 1:9 split. With "Results Only" the
@@ -570,7 +570,7 @@ namespace PelriTia {
         GridColumn1.Width = new GridLength(targetWidth, GridUnitType.Star);
         // If the combined actual width were ever below targetWidth, this star value would be
         // negative, and GridLength rejects negative values.
-        GridColumn2.Width = new GridLength(totalUsedWidth - targetWidth, GridUnitType.Star);
+        GridColumn3.Width = new GridLength(totalUsedWidth - targetWidth, GridUnitType.Star);
       };
 
       //Check to see if the main window was started with a path to a directory containing fmp12 xml files.  Load it it, if it was.

@@ -142,7 +142,7 @@ namespace PelriTia
 				// dropped and a fresh controller is built before the same summary file is imported
 				// again.
 				lastSelectedRealObject = null;
-				myQueryController = new QueryController();
+				myQueryController = new QueryController() { tableColumns = columnReference };
 				completeImportProcess(sourceSummaryImportPath);
 			}
 			else
@@ -468,7 +468,7 @@ namespace PelriTia
 				importRoot.detailData["SUMMARY_FileCount"] = loadedSummaryDocument.nodeArrayForPath("/FMPReport/File").Count.ToString();
 				List<XMLFileData> fileArray = fileArrayFromSummaryXMLDocument(loadedSummaryDocument);
 
-				fileFolderTargetPath = targetPath;
+				fileFolderTargetPath = sourceSummaryImportPath = targetPath;
 				BrowserItem projectRoot = new BrowserItem("All Files", XMLQueryType.Aggregates, null, myQueryController);
 				// The "All Files" aggregate node is only shown when the summary lists more than
 				// one file.
@@ -548,6 +548,7 @@ namespace PelriTia
 					{
 						string currentFilePath = getFilePathFromFileData(currentFile);
 						long currentFileSizeBytes = getFileSizeOfFileAtPath(currentFilePath);
+						currentFile.byteSize = (int)currentFileSizeBytes;
 						currentFileEntry.xmlNode = accessedDocument.DocumentElement;
 						XmlNode currentFileXMLNode = currentFileEntry.xmlNode;
 						if (currentFileXMLNode != null)
@@ -776,7 +777,7 @@ namespace PelriTia
 					}
 				}
 			}
-			currentBrowserSelectionIndexIDs = null;
+			restorationMemoryNodeArray = null;
 			System.Diagnostics.Trace.WriteLine("restoreBrowserSelectionFromSelectionIndexNames: - ENDING");
 		}
 

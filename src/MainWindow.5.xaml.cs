@@ -522,7 +522,7 @@ namespace PelriTia {
                     List<string> objectsXML = new List<string>();
                     // Items without an XML node are dropped here, so a selection made only of such
                     // items produces an empty Layout element on the clipboard.
-                    List<XmlNode> containerNodes = selectedArray.ConvertAll(x => x.theNode).FindAll(x => x != null);
+                    List<XmlNode> containerNodes = selectedArray.ConvertAll(x => x.xmlNode).FindAll(x => x != null);
                     
                     var containedObjectsAccumulated = new List<XmlNode>();
                     foreach (var containerLayoutNode in containerNodes) {

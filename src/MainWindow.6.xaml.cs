@@ -501,7 +501,7 @@ namespace PelriTia
                 if (item1.code == XMLQueryType.CustomFunctionFolder)
                 {
                     interimOutput = interimOutput.Replace("<CustomFunction", "<Group");
-                    interimOutput = interimOutput.Replace("<CustomFunction", "<Group");
+                    interimOutput = interimOutput.Replace("</CustomFunction", "</Group");
                     interimOutput = interimOutput.Replace("functionArity=\"0\"", "groupCollapsed=\"False\"");
                     interimOutput = interimOutput.Replace("visible=\"True\"", "");
                     interimOutput = interimOutput.Replace("parameters=\"\"", "");
@@ -533,7 +533,7 @@ namespace PelriTia
         private void AboutMenuItem_Click(object sender, RoutedEventArgs e)
         {
             Trace.WriteLine("AboutMenuItem_Click");
-            AboutFMPerceptionWindow aboutWindow = new AboutFMPerceptionWindow();
+            AboutWindow aboutWindow = new AboutWindow();
             aboutWindow.ShowDialog();
         }
 
@@ -753,7 +753,7 @@ namespace PelriTia
 
         private void FileBugReportMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            string gestaltBody = AboutFMPerceptionWindow.gestaltDataString();
+            string gestaltBody = AboutWindow.gestaltDataString();
             // Version and body are escaped with EscapeDataString so characters like &, ? and
             // spaces do not break the mailto query.
             System.Diagnostics.Process.Start(

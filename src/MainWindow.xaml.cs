@@ -38,6 +38,29 @@ namespace PelriTia
         // ClickOnce update flag
         private bool ClickOnceUpdateAvailable;
 
+        // Lock that WPF takes around ListViewContents when it is changed off the UI thread
+        private readonly object ItemsLock = new object();
+
+        #endregion
+
+        #region Window events named in MainWindow.xaml
+
+        // The constructor and its Loaded handlers do the window's set-up, so these only trace.
+        private void MainWindow_SourceInitialized(object sender, EventArgs e)
+        {
+            System.Diagnostics.Trace.WriteLine("MainWindow_SourceInitialized");
+        }
+
+        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            System.Diagnostics.Trace.WriteLine("MainWindow_Loaded");
+        }
+
+        private void MainWindow_Closed(object sender, EventArgs e)
+        {
+            System.Diagnostics.Trace.WriteLine("Closing a browser window");
+        }
+
         #endregion
     }
 }

@@ -265,7 +265,7 @@ namespace PelriTia
                         }
                         // Duplicates are dropped keeping first-seen order, and the list is joined
                         // with carriage returns for display.
-                        touchedFieldsNames = touchedFieldsNames.uniqueElementsMaintainingOrder();
+                        touchedFieldsNames = touchedFieldsNames.uniqueValues();
                         var calculationTouchedTOsList = touchedFieldsNames.joinWithSeparator("\r");
                         int touchedTOsCount = touchedFieldsNames.Count();
                         // The context occurrence itself is not counted as touched. Touched [A, B,

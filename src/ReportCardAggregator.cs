@@ -48,7 +48,9 @@ namespace PelriTia {
 
             // Merging into currentQueryMemory happens after Parallel.ForEach has returned, on this
             // thread, so the shared memory list is never appended to concurrently. Files are added
-            // in the order of targetNodes, not in the order they finished.
+            // in the order of targetNodes, not in the order they finished. Each run starts from an
+            // empty memory, so an earlier report card's results are not counted again.
+            currentQueryMemory = new QueryMemory();
             foreach (ResultStorage results in transformedTargetNodes) {
                 foreach (QueryMemoryNode arrayItem in results.results) {
                     currentQueryMemory.memory.Add(arrayItem);

@@ -13,7 +13,7 @@ using System.Xml.XPath;
 
 namespace PelriTia
 {
-  class Toolbox
+  static class Toolbox
   {
 
     public static BrowserItem toBeImplementedBrowserItem(XmlNode theNode, string message)
@@ -31,7 +31,7 @@ namespace PelriTia
     /// Maps a report node to its kind from the element name and, for most names, its parent;
     /// anything not matched stays Reference.
     /// </summary>
-    public static XMLQueryType generateCodeFromNode(XmlNode node)
+    public static XMLQueryType generateCodeFromNode(this XmlNode node)
     {
       // this effectively creates the re-mapping table that has the node name on the left and the "type" of command
       // on the right - contemporary methods would invert this as a dictionary
@@ -345,7 +345,7 @@ namespace PelriTia
       return string.Empty;
     }
 
-    public static double TryParseDoubleOrZero(string text)
+    public static double TryParseDoubleOrZero(this string text)
     {
       double result;
       return double.TryParse(text, out result) ? result : 0;

@@ -332,7 +332,7 @@ namespace PelriTia
         private void AboutMenuItem_Click(object sender, RoutedEventArgs e)
         {
             Trace.WriteLine("AboutMenuItem_Click");
-            AboutFMPerceptionWindow aboutWindow = new AboutFMPerceptionWindow();
+            AboutWindow aboutWindow = new AboutWindow();
             aboutWindow.ShowDialog();
 
         }
@@ -454,7 +454,7 @@ namespace PelriTia
 
         private void FileBugReportMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            string gestaltString = AboutFMPerceptionWindow.gestaltDataString();
+            string gestaltString = AboutWindow.gestaltDataString();
 
             // The subject is already percent-encoded by hand, and only the version number is
             // escaped. The body is escaped in full.
@@ -589,7 +589,7 @@ namespace PelriTia
                             // comparison still runs.
                             if (originalWhoosa == modifiedWhoosa)
                             {
-                                BrokenNodeMatch warningMatch = new BrokenNodeMatch(sourceNode: null, destinationNode: null, matchType: XMLNodeMismatchType.MissingFile, id: "While the summary files are different, they both point to the same backing DDR file specific to file '" + currentModifiedFile.filename + "'.  You should export your 2 DDRs to different folders to resolve.");
+                                BrokenNodeMatch warningMatch = new BrokenNodeMatch(source: null, destination: null, type: XMLNodeMismatchType.MissingFile, message: "While the summary files are different, they both point to the same backing DDR file specific to file '" + currentModifiedFile.filename + "'.  You should export your 2 DDRs to different folders to resolve.");
                                     warningMatch.messageFile = currentModifiedFile.filename;
                                     warningMatch.messageInterface = "OS File System";
                                     this.dataGridChangesContents.Add(warningMatch);
@@ -652,7 +652,7 @@ namespace PelriTia
             //MARK: Take care of unmatched files
             foreach (var unMatchedOriginalFile in this.dataGridOriginalFilesContents) {
                 if (unMatchedOriginalFile.processed == false) {
-                    BrokenNodeMatch warningMatch = new BrokenNodeMatch(sourceNode: null, destinationNode: null, matchType: XMLNodeMismatchType.MissingFile, id: "Original file '" + unMatchedOriginalFile.filename + "' has no matching Modified file.");
+                    BrokenNodeMatch warningMatch = new BrokenNodeMatch(source: null, destination: null, type: XMLNodeMismatchType.MissingFile, message: "Original file '" + unMatchedOriginalFile.filename + "' has no matching Modified file.");
                     warningMatch.messageFile = unMatchedOriginalFile.filename;
                     warningMatch.messageInterface = "OS File System";
                     this.dataGridChangesContents.Add(warningMatch);
@@ -663,7 +663,7 @@ namespace PelriTia
             {
                 if (unMatchedModifiedFile.processed == false)
                 {
-                    BrokenNodeMatch warningMatch = new BrokenNodeMatch(sourceNode: null, destinationNode: null, matchType: XMLNodeMismatchType.MissingFile, id: "Modified file '" + unMatchedModifiedFile.filename + "' has no matching Original file.");
+                    BrokenNodeMatch warningMatch = new BrokenNodeMatch(source: null, destination: null, type: XMLNodeMismatchType.MissingFile, message: "Modified file '" + unMatchedModifiedFile.filename + "' has no matching Original file.");
                     warningMatch.messageFile = unMatchedModifiedFile.filename;
                     warningMatch.messageInterface = "OS File System";
                     this.dataGridChangesContents.Add(warningMatch);
