@@ -98,6 +98,8 @@ namespace PelriTia
       this.xmlNode = node;
       this.queryController = queryController;
       this.children = children ?? new ObservableCollection<BrowserItem>();
+      // An item handed its children list is already pulled; the browser must not rebuild it.
+      this.detailsPulled = children != null;
       this.idManual = id ?? "";
       // Items with no node (the file entries) are told apart by their names.
       this.id = id ?? (node == null ? "/" + name : "") + Toolbox.idStringForXMLNode(node, code, name);

@@ -219,7 +219,6 @@ namespace PelriTia
 							{ // there's a completed idxSubGroup, let's append it to children
 								BrowserItem idxSubGroup = new BrowserItem(idx, idx, XMLQueryType.TopCallStatsLogGroup_Sample, null, this, new ObservableCollection<BrowserItem>());
 								idxSubGroup.children = topCallStatsProvider.linesToBrowserItems(lineAccumulator, this);
-								idxSubGroup.detailsPulled = true;
 								idxSubGroup.detailData.union(topCallStatsProvider.detailDataForGroup(lineAccumulator));
 								children.Add(idxSubGroup);
 							}
@@ -233,7 +232,6 @@ namespace PelriTia
 					{ // final check to see if there's a running idxSubGroup we've missed
 						BrowserItem idxSubGroup = new BrowserItem(idx, idx, XMLQueryType.TopCallStatsLogGroup_Sample, null, this, new ObservableCollection<BrowserItem>());
 						idxSubGroup.children = topCallStatsProvider.linesToBrowserItems(lineAccumulator, this);
-						idxSubGroup.detailsPulled = true;
 						idxSubGroup.detailData.union(topCallStatsProvider.detailDataForGroup(lineAccumulator));
 						children.Add(idxSubGroup);
 					}
@@ -255,7 +253,6 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.operation == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
-						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					System.Diagnostics.Trace.WriteLine($"{DateTime.Now} - TopCallStatsLogCollection_Operation - BROWSER ITEMS POPULATED - DONE **********************");
@@ -282,7 +279,6 @@ namespace PelriTia
 							{ // there's a completed idxSubGroup, let's append it to children
 								BrowserItem idxSubGroup = new BrowserItem(idx, idx, XMLQueryType.TopCallStatsLogGroup_Target, null, this, new ObservableCollection<BrowserItem>());
 								idxSubGroup.children = topCallStatsProvider.linesToBrowserItems(lineAccumulator, this);
-								idxSubGroup.detailsPulled = true;
 								idxSubGroup.detailData.union(topCallStatsProvider.detailDataForGroup(lineAccumulator));
 								children.Add(idxSubGroup);
 							}
@@ -294,7 +290,6 @@ namespace PelriTia
 					{ // final check to see if there's a running idxSubGroup we've missed
 						BrowserItem idxSubGroup = new BrowserItem(idx, idx, XMLQueryType.TopCallStatsLogGroup_Target, null, this, new ObservableCollection<BrowserItem>());
 						idxSubGroup.children = topCallStatsProvider.linesToBrowserItems(lineAccumulator, this);
-						idxSubGroup.detailsPulled = true;
 						idxSubGroup.detailData.union(topCallStatsProvider.detailDataForGroup(lineAccumulator));
 						children.Add(idxSubGroup);
 					}
@@ -336,7 +331,6 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.clientUser == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
-						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					break;
@@ -347,7 +341,6 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.clientIP == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
-						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					break;
@@ -359,7 +352,6 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.clientMachine == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
-						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					break;
@@ -370,7 +362,6 @@ namespace PelriTia
 					Parallel.ForEach(children, delegate (BrowserItem item) {
 						var thisGroup = lines.FindAll(_ => _.clientName == item.name);
 						item.children = topCallStatsProvider.linesToBrowserItems(thisGroup, this);
-						item.detailsPulled = true;
 						item.detailData.union(topCallStatsProvider.detailDataForGroup(thisGroup));
 					});
 					break;
@@ -1303,6 +1294,7 @@ namespace PelriTia
 				case XMLQueryType.IndexedFields_Grey:
 				case XMLQueryType.FileReferences_Grey:
 				case XMLQueryType.AuthorizedFileAccess_Grey:
+				case XMLQueryType.TopCallStatsLog_Grey:
 				/* SCRIPT TRIGGER DETAILS */
 				case XMLQueryType.onFirstWindowOpenReference:
 				case XMLQueryType.onLastWindowCloseReference:

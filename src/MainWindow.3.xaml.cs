@@ -143,6 +143,7 @@ namespace PelriTia
                         child.detailData.union(myQueryController.detailDataForBrowserItem(child));
                     }
                 }
+                addLoadingPlaceholders(theItem.children);
 
             }
 
@@ -155,12 +156,26 @@ namespace PelriTia
             // NOTE: this allows you to show the HTML results even if you change your selection without navigating - this is better
             if (theItem.resultsJSONContent != "")
             {
+                prepHTMLBasedUponCurrentItemCode(theItem.code);
                 buildHTMLWithJSON(theItem.resultsJSONContent);
             }
 
             // The flag is set last, so if anything above throws, the next selection retries the
             // pull.
             theItem.detailsPulled = true;
+        }
+
+        // An item whose children are still to be pulled gets the loading placeholder, so the tree
+        // shows it as expandable; the pull clears it.
+        private static void addLoadingPlaceholders(IEnumerable<BrowserItem> items)
+        {
+            foreach (BrowserItem item in items)
+            {
+                if (!item.detailsPulled && !item.isLeaf && item.children.Count == 0)
+                {
+                    item.children.Add(new BrowserItem("Currently awaiting results", XMLQueryType.LOADINGPLACEHOLDER));
+                }
+            }
         }
 
         private void buildHTMLWithJSON(string json)

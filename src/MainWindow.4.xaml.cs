@@ -492,6 +492,7 @@ namespace PelriTia
 				projectRoot.detailData.union(importRoot.detailData);
 				projectRoot.detailText = myQueryController.sidebarTextForBrowserItem(projectRoot);
 				projectRoot.children = myQueryController.batchChildrenForXMLQuery(projectRoot.code, null);
+				addLoadingPlaceholders(projectRoot.children);
 				projectRoot.detailsPulled = true;
 
 				Trace.WriteLine("Process XML referenced from Summary - START");
@@ -848,6 +849,7 @@ namespace PelriTia
 			{
 				browserItem.children.Add(item);
 			}
+			addLoadingPlaceholders(browserItem.children);
 		}
 		#endregion IMPORT_XML_FOLDER
 		////////////////////////////////////////////////////////////////////////////////////////

@@ -593,10 +593,12 @@ namespace PelriTia
             if (e.Key == Key.Return || e.Key == Key.Right)
             {
                 drillIntoHierarchy();
+                e.Handled = true;
             }
             else if (e.Key == Key.Back || e.Key == Key.Left)
             {
                 navigateUpInHierarchy();
+                e.Handled = true;
             }
             return;
         }
@@ -818,7 +820,7 @@ namespace PelriTia
                 else if (e.Uri.AbsoluteUri.StartsWith("http://reportcardreference"))
                 {
                     e.Cancel = true;
-                    string targetID = e.Uri.AbsolutePath;
+                    string targetID = Uri.UnescapeDataString(e.Uri.AbsolutePath);
                     handleSelectionURLInWebViewer_ReportCard(targetID);
                 }
             }

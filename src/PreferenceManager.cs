@@ -39,8 +39,8 @@ namespace PelriTia
     public static void prepFunctionPreferences()
     {
       var prepped = new Dictionary<PrefKey, List<string>>();
-      if (flagGetScriptResult) prepped[PrefKey.GetScriptResult] = new List<string>() { "Get ( ScriptResult )" };
-      if (flagGetScriptParameter) prepped[PrefKey.GetScriptParameter] = new List<string>() { "Get ( ScriptParameter )" };
+      if (flagGetScriptResult) prepped[PrefKey.GetScriptResult] = new List<string>() { "ScriptResult" };
+      if (flagGetScriptParameter) prepped[PrefKey.GetScriptParameter] = new List<string>() { "ScriptParameter" };
       if (flagExecuteSQL) prepped[PrefKey.ExecuteSQL] = new List<string>() { "ExecuteSQL" };
       if (flagEvaluate) prepped[PrefKey.Evaluate] = new List<string>() { "Evaluate" };
       List<string> userList1 = functionNames(userDefinedFunctions1);

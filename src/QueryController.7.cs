@@ -131,7 +131,7 @@ namespace PelriTia
                     , new BrowserItem("Unreferenced Objects (Slow)", XMLQueryType.UnreferencedObjects,  baseNode, this)  
                     , new BrowserItem("Indirection Sources (Slow)", XMLQueryType.IndirectionSources,        baseNode, this)
                     , new BrowserItem("Broken References (Slow)", XMLQueryType.BrokenReferences,        baseNode, this)
-                    , new BrowserItem("Calculations (flat)(Slow)", XMLQueryType.Calculations_AGGREGATE,        baseNode, this)
+                    , new BrowserItem("Calculations (flat)(Slow)", XMLQueryType.Calculations,        baseNode, this)
                     , setupTopLevelHierarchyItem("Layout Objects (flat)(Slow)", XMLQueryType.LayoutObjectsFlat, XMLQueryType.LayoutObjectsFlat_Grey, baseNode, "/FMPReport/File/LayoutCatalog")
                     , failMsg
                     , new BrowserItem("Report Card (Slow)", XMLQueryType.ReportCard,        baseNode, this)

@@ -176,16 +176,13 @@ namespace PelriTia
                     string endDate = columns[3];
                     String key = columns[4];
                     string license = columns[5];
-                    // The key placed in the row is recomputed from this machine's values rather
-                    // than taken from the file.
-                    string proposedKey = generateConfirmationKey(version, type, startDate, endDate);
                     Dictionary<string, string> rowDictionary = new Dictionary<string, string>()
                     {
                         {"version", version},
                         {"type", type},
                         {"startDate", startDate},
                         {"endDate", endDate},
-                        {"key", proposedKey},
+                        {"key", key},
                         {"license", license},
                     };
                     array.theArray.Add(rowDictionary);

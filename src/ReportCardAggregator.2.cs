@@ -366,9 +366,9 @@ namespace PelriTia
                 breakdown_overallAVG.browserItems.Add(new BrowserItem("External Data Sources", $"ExternalDataSources__{breakdown_overallAVG.idSuffix}", XMLQueryType.FileReferences_AGGREGATE, (XmlNode)null, myQueryController));
                 breakdown_overallAVG.browserItems.Add(new BrowserItem("File Access", $"FileAccess__{breakdown_overallAVG.idSuffix}", XMLQueryType.AuthorizedFileAccess_AGGREGATE, (XmlNode)null, myQueryController));
                 breakdown_overallAVG.browserItems.Add(new BrowserItem("Global Variables", $"GlobalVariables__{breakdown_overallAVG.idSuffix}", XMLQueryType.GlobalVariables_AGGREGATE, (XmlNode)null, myQueryController));
-                breakdown_overallAVG.browserItems.Add(new BrowserItem("Broken References", $"BrokenReferences__{breakdown_overallTotal.idSuffix}", XMLQueryType.BrokenReferences_AGGREGATE, (XmlNode)null, myQueryController));
-                breakdown_overallAVG.browserItems.Add(new BrowserItem("Unreferenced Objects", $"UnreferencedObjects__{breakdown_overallTotal.idSuffix}", XMLQueryType.UnreferencedObjects_AGGREGATE, (XmlNode)null, myQueryController));
-                breakdown_overallAVG.browserItems.Add(new BrowserItem("Indirection Sources", $"IndirectionSources__{breakdown_overallTotal.idSuffix}", XMLQueryType.IndirectionSources_AGGREGATE, (XmlNode)null, myQueryController));
+                breakdown_overallAVG.browserItems.Add(new BrowserItem("Broken References", $"BrokenReferences__{breakdown_overallAVG.idSuffix}", XMLQueryType.BrokenReferences_AGGREGATE, (XmlNode)null, myQueryController));
+                breakdown_overallAVG.browserItems.Add(new BrowserItem("Unreferenced Objects", $"UnreferencedObjects__{breakdown_overallAVG.idSuffix}", XMLQueryType.UnreferencedObjects_AGGREGATE, (XmlNode)null, myQueryController));
+                breakdown_overallAVG.browserItems.Add(new BrowserItem("Indirection Sources", $"IndirectionSources__{breakdown_overallAVG.idSuffix}", XMLQueryType.IndirectionSources_AGGREGATE, (XmlNode)null, myQueryController));
 
 
                 // The final order is Total first, then Average, then the per-file rows in the name

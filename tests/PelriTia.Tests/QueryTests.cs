@@ -38,6 +38,8 @@ namespace PelriTia.Tests
             Assert.Equal(XMLQueryType.Layouts_Grey, named(children(file("Beta.fmp12")), "Layouts and Folders").code);
             var aggregateQueries = children(new BrowserItem("All Files", XMLQueryType.Aggregates, null, queryController));
             Assert.Contains(aggregateQueries, obj => obj.code == XMLQueryType.FieldsFlat_AGGREGATE);
+            // Beta has no calculations of its own; Alpha's must not show in its list.
+            Assert.Equal(XMLQueryType.NOTHINGFOUNDINDICATOR, Assert.Single(children(fileQuery("Beta.fmp12", "Calculations (flat)(Slow)"))).code);
         }
 
         [Fact]
@@ -70,6 +72,7 @@ namespace PelriTia.Tests
             var scripts = children(fileQuery("Alpha.fmp12", "Scripts and Groups"));
             Assert.Equal(new[] { "Helper", "Main" }, scripts.Select(obj => obj.name).OrderBy(obj => obj));
             Assert.Equal("5", queryController.detailDataForBrowserItem(named(scripts, "Main"))["SCRIPT_StepCountActive"]);
+            Assert.Equal("True", queryController.detailDataForBrowserItem(named(scripts, "Helper"))["SCRIPT_TakesParameters"]);
             var functions = children(fileQuery("Alpha.fmp12", "Custom Functions"));
             Assert.Equal("x", named(functions, "Double").detailData["CUSTOMFUNCTION_Parameters"]);
             Assert.Equal(2, children(fileQuery("Alpha.fmp12", "Relationships")).Count);
@@ -116,6 +119,10 @@ namespace PelriTia.Tests
             Assert.Contains("\"tableCount\":\"2\"", result.Item2);
             Assert.Contains("\"fieldCount\":\"7\"", result.Item2);
             Assert.Contains("\"scriptsCount\":\"2\"", result.Item2);
+            // A row's item comes with its list, so selecting it keeps that list.
+            var globalFields = result.Item1.First(obj => obj.idManual == "FLD_globalFields");
+            Assert.True(globalFields.detailsPulled);
+            Assert.Contains("gStatus", Assert.Single(globalFields.children).name);
             var again = queryController.buildReportCard(new List<XmlNode> { TestReport.FileNode(queryController, "Alpha.fmp12") });
             Assert.Equal(result.Item2, again.Item2);
         }

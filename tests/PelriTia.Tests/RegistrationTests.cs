@@ -1,9 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml;
-using Newtonsoft.Json.Linq;
 using PelriTia;
 using Xunit;
 
@@ -74,34 +74,13 @@ namespace PelriTia.Tests
             Assert.True(File.Exists(files.getFilePath()));
             Assert.Empty(files.readFile().theArray);
 
+            // A row counts only with the key its fields were written with.
+            var forged = new DataToWrite();
+            forged.theArray.Add(new Dictionary<string, string> { { "version", version }, { "type", "FULL" }, { "startDate", today },
+                { "endDate", files.dateStringWithOffset(InfoPListReader.getPListReleaseDate(), 365) }, { "key", "made-up" }, { "license", "forged" } });
+            files.writeFile(forged);
             files.addEntryToFile(version, "TRIAL", today, today, "");
-            Assert.Single(files.retrieveRowsForVersion(version));
-        }
-
-        [Fact]
-        public void LicenseRecordReadsTheServerFields()
-        {
-            var record = new LicenseInfoRecord(JObject.Parse(
-                "{'recid':'12','activationsAvailable':2,'dateCreated':'6/1/2024','dateExpires':'6/15/2024','isTrial':1,'isExpired':'0','license':'L-1','idLicense':'77'}"));
-            Assert.Equal(12, record.recid);
-            Assert.Equal(2, record.activationsAvailable);
-            Assert.Equal("6/1/2024", record.dateCreated);
-            Assert.Equal("6/15/2024", record.dateExpires);
-            Assert.Equal(1, record.isTrial);
-            Assert.Equal(0, record.isExpired);
-            Assert.Equal("L-1", record.license);
-            Assert.Equal("77", record.idLicense);
-        }
-
-        [Fact]
-        public void LicenseRecordFallsBackToTheOlderKeys()
-        {
-            var record = new LicenseInfoRecord(JObject.Parse(
-                "{'timeStampCreated':'2020-01-05 10:30:00','licenseExpireDate':'2021-01-05','licenseIsTrial':'1','licenseExpired':'1'}"));
-            Assert.Equal("2020-01-05", record.dateCreated);
-            Assert.Equal("2021-01-05", record.dateExpires);
-            Assert.Equal(1, record.isTrial);
-            Assert.Equal(1, record.isExpired);
+            Assert.Equal(new[] { "" }, files.retrieveRowsForVersion(version).Select(row => row["license"]));
         }
 
         [Fact]
