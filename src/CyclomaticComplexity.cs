@@ -26,11 +26,11 @@ namespace PelriTia
             XmlNode exitStep = identifyLastExecutedScriptStep(removeIndentedScriptSteps(stepNodes));
             if (exitStep != null)
             {
-                // REMOVE EVERYTHING AFTER, AND COUNT ONLY TO BEFORE
+                // REMOVE EVERYTHING AFTER, AND COUNT UP TO AND INCLUDING IT
                 int indexOfExitStep = stepNodes.IndexOf(exitStep);
                 if (indexOfExitStep != -1)
                 {
-                    stepNodes = stepNodes.GetRange(0, indexOfExitStep);
+                    stepNodes = stepNodes.GetRange(0, indexOfExitStep + 1);
                 }
             }
             else
