@@ -64,10 +64,10 @@ namespace PelriTia
                     if (originalFileOptions != null && modifiedFileOptions != null)
                     {
                         ObservableCollection<BrokenNodeMatch> responseBrokenMatches = new ObservableCollection<BrokenNodeMatch>();
-                        // The Options pair is wrapped as Undefined, not ChangedContent.
-                        // handleBrokenFileOptionMatches therefore sends it to
-                        // handleNonRecursiveBrokenMatch.
-                        responseBrokenMatches.Add(new BrokenNodeMatch(originalFileOptions, modifiedFileOptions, XMLNodeMismatchType.Undefined, ""));
+                        // The Options pair is wrapped as ChangedContent, so
+                        // handleBrokenFileOptionMatches compares it in detail,
+                        // including the window triggers.
+                        responseBrokenMatches.Add(new BrokenNodeMatch(originalFileOptions, modifiedFileOptions, XMLNodeMismatchType.ChangedContent, ""));
                         this.handleBrokenFileOptionMatches(responseBrokenMatches);
                     }
                 }
