@@ -223,10 +223,10 @@ namespace PelriTia
                 double newBottom = newTop + currentHeight;
                 double newRight = newLeft + currentWidth;
 
-                currentNode.xmlNodeByXPath("./Bounds/@top").InnerText = string.Format("{0}", newTop);
-                currentNode.xmlNodeByXPath("./Bounds/@bottom").InnerText = string.Format("{0}", newBottom);
-                currentNode.xmlNodeByXPath("./Bounds/@left").InnerText = string.Format("{0}", newLeft);
-                currentNode.xmlNodeByXPath("./Bounds/@right").InnerText = string.Format("{0}", newRight);
+                currentNode.xmlNodeByXPath("./Bounds/@top").InnerText = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", newTop);
+                currentNode.xmlNodeByXPath("./Bounds/@bottom").InnerText = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", newBottom);
+                currentNode.xmlNodeByXPath("./Bounds/@left").InnerText = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", newLeft);
+                currentNode.xmlNodeByXPath("./Bounds/@right").InnerText = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", newRight);
 
             }
         }
