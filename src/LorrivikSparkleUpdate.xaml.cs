@@ -139,7 +139,7 @@ namespace PelriTia
             Trace.WriteLine(string.Format("-- File Size -> {0}", fileLength));
 
             // fileLength of a 404 html is about 162, real installer is over 600K.
-            if (fileLength > 100)
+            if (e.Error == null && !e.Cancelled && fileLength > 100)
             {
                 // /SILENT: Shows installation progress window, but does not ask any questions, uses default settings && silently installs.
                 // /SP- : Disables the This will install... Do you wish to continue prompt at the beginning of Setup
