@@ -240,8 +240,6 @@ namespace PelriTia
                                     }
 
                                     if (isFieldEligible) {
-                                        calcItemBustsReferences = false;
-                                        calcItemSortsReferences = false;
                                         touchedFieldsNames.Add(toName);
                                         continue;
                                     } 
