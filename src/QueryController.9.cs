@@ -215,8 +215,6 @@ namespace PelriTia
             results.Add(functionLayoutObjectNamesItem);
             results.Add(functionRelationInfoItem);
             results.Add(functionValueListItemsItem);
-            results.Add(stepGoToObjectItem);
-            results.Add(stepSetFieldByNameItem);
             results.Add(stepExecuteFileMakerDataAPI);
             results.Add(stepGenerateResponseFromModelPerformJSInWebViewerItem);
             results.Add(stepGenerateResponseFromModelToolDefinitionsItem);
@@ -247,7 +245,7 @@ namespace PelriTia
 
             // Each report is scanned on its own thread. Results are written only into that file's
             // pre-made slots, so the final order does not depend on which thread finishes first.
-            Parallel.ForEach(nodeArray, (node) => {
+            Parallel.ForEach(nodeArray, (node, state, index) => {
 
                 // The file name is read again from the node so this thread looks up its own slots.
                 // It must produce the same string as the filenames list above, or the lookup will
@@ -272,7 +270,7 @@ namespace PelriTia
                     // category has one slot per file.
                     var item = indirectionSourcesAggregator.FindAll(
                             (value) => value.fileName == fileName && value.category == cat
-                        ).First();
+                        ).ElementAtOrDefault(filenames.Take((int)index).Count((n) => n == fileName));
 
                     if(item != null) item.results = temp;
                     else Trace.WriteLine($"generateIndirectionSourcesList - COULDN'T GRAB THE RESULTS ITEM FOR THE CURRENT CATEGORY ({cat}) AND FILENAME ({fileName})!!!");
