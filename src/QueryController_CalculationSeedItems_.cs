@@ -229,7 +229,7 @@ namespace PelriTia {
                 }
             }
 
-            XMLFileData localFileData = xmlFileDataArray.FindAll(obj => obj.fileLink==targetSourceFileName)?[0];
+            XMLFileData localFileData = xmlFileDataArray.Find(obj => obj.fileLink==targetSourceFileName);
             if (localFileData!=null) {
                 string fileReferenceName = "";
                 foreach (string baseTableName in baseTableNameArray) {
