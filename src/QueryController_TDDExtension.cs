@@ -98,10 +98,9 @@ namespace PelriTia
                             }
                         }
                     }
-                    // This check runs for every node, not only Trigger nodes, so a Trigger that
-                    // sits directly under WindowTriggers and whose text matches can be added twice
-                    // to the same group.
-                    if (node.SYTERIAParent().Name == "WindowTriggers") {
+                    // This check runs for every node, not only Trigger nodes; a Trigger that was
+                    // already added above because its text matches is not added again here.
+                    if (node.SYTERIAParent().Name == "WindowTriggers" && !(node.Name == "Trigger" && node.InnerText != null && node.InnerText.Replace("\\\"", " ").Contains(allRequiredKeys[4]))) {
                         var browserItems = convertNodeArrayToBrowserItemArray(new List<XmlNode> { node });
                         var dictKey = allRequiredKeys[4];
                         if (collectedBrowserItemGroups[dictKey] == null) {
@@ -217,8 +216,8 @@ namespace PelriTia
                 componentArraysByCategory.Add(squatReferenceTypeArray);
                 squatReferenceTypeArray = new Dictionary<String, ObservableCollection<BrowserItem>>();
 
-                // This repeats the calculation query above, so each such calculation is added
-                // twice to the "Calculation Context From Missing Table Occurrence" group.
+                // This repeats the calculation query above; calculations already recorded there
+                // for this file are skipped.
                 flatMatchingXPathNodes = baseNode.nodeArrayForPath(""
                     + "/FMPReport/File/BaseTableCatalog/BaseTable/FieldCatalog/Field/Calculation[@table=''] | "
                     + "/FMPReport/File/BaseTableCatalog/BaseTable/FieldCatalog/Field/AutoEnter/"
@@ -230,6 +229,7 @@ namespace PelriTia
                 flatMatchingXPathNodes = dedupeNodeArray(flatMatchingXPathNodes);
                 foreach (var node in flatMatchingXPathNodes) {
                     var key = "Calculation Context From Missing Table Occurrence";
+                    if (componentArraysByCategory[componentArraysByCategory.Count - 2].ContainsKey(key)) { continue; }
                     var browserItems = buildNewArrayFromNodeArray(new List<XmlNode> { node }, XMLQueryType.TableField);
                     foreach (var bi in browserItems) { bi.detailData.union(detailDataForBrowserItem(bi)); }
                     if (baseNodes.Count > 1) { foreach (var bi in browserItems) { bi.detailData["AGGREGATE_FileName"] = baseNodeFileName; } }
