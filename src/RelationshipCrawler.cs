@@ -112,7 +112,7 @@ namespace PelriTia
                 if (item.leftTOName == toTargetName || item.rightTOName == toTargetName)
                 {
                     // THIS IS THE TARGET RESULT!!!
-                    List<string> toNamesToReturn = toNamesToOmit;
+                    List<string> toNamesToReturn = new List<string>(toNamesToOmit);
                     toNamesToReturn.Add(toNameToStart);
                     toNamesToReturn.Add(toTargetName);
                     RelationalStepsTuple target = new RelationalStepsTuple()
@@ -129,7 +129,7 @@ namespace PelriTia
                 {
                 var firstInOmit = toNamesToOmit.First(); 
                     string key = fileName + "__" + firstInOmit + "__" + toNameToStart;
-                    List<string> toNamesToReturn = toNamesToOmit;
+                    List<string> toNamesToReturn = new List<string>(toNamesToOmit);
                     toNamesToReturn.Add(toNameToStart);
                     RelationalStepsTuple recursionCacheDeadEnd = new RelationalStepsTuple()
                     {
@@ -156,11 +156,11 @@ namespace PelriTia
                 string nextTOName = item.leftTOName == toNameToStart ? item.rightTOName : item.leftTOName;
                 int columnSortingBetweenLeftAndRightConsidered2 = 0;
 
-                if (item.leftTOName == toTargetName && item.leftSort)
+                if (item.leftTOName == nextTOName && item.leftSort)
                 {
                     columnSortingBetweenLeftAndRightConsidered2 = 1;
                 }
-                else if (item.rightTOName == toTargetName && item.rightSort)
+                else if (item.rightTOName == nextTOName && item.rightSort)
                 {
                     columnSortingBetweenLeftAndRightConsidered2 = 1;
                 }
