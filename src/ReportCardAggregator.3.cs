@@ -96,7 +96,7 @@ namespace PelriTia
                 "fields per table average", filePath));
 
 
-            tableBlock.rows.Add(blockRowForBasicComparison("Table Occurrences", "TAB_tableOccurrences", "Table Occurrences", fileNode, XMLQueryType.FieldsFlat, aggregateStore, datumStore, "TAB_tables", "As the count of table occurrences per table increases, complexity tends to increase.  In a multi-file solution, table occurences in a file are considered to be part of that file, even if the base table exists in a separate file.",
+            tableBlock.rows.Add(blockRowForBasicComparison("Table Occurrences", "TAB_tableOccurrences", "Table Occurrences", fileNode, XMLQueryType.TableOccurrences, aggregateStore, datumStore, "TAB_tables", "As the count of table occurrences per table increases, complexity tends to increase.  In a multi-file solution, table occurences in a file are considered to be part of that file, even if the base table exists in a separate file.",
                 "table occurrences per table", filePath));
 
 
