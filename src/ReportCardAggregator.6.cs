@@ -47,7 +47,7 @@ namespace PelriTia
 				// A button counts here unless its step id is "1" or empty. An object with no
 				// GroupButtonObj step gives a null stepId, which matches neither test, so it is
 				// counted as well.
-				var singleStepButtons = layoutObjects.ToList().FindAll(fin => { var xmlNode = fin.xmlNode; string stepId = xmlNode?.xmlStringByXPath("./GroupButtonObj/Step/@id"); return stepId != "1" && stepId != ""; });
+				var singleStepButtons = allButtonsIncludingSingleStepButtons.FindAll(fin => { var xmlNode = fin.xmlNode; string stepId = xmlNode?.xmlStringByXPath("./GroupButtonObj/Step/@id"); return stepId != "1" && stepId != ""; });
 
 				// Each popover is mapped to its nearest enclosing Layout node. Popovers with no
 				// node, or with no Layout ancestor, drop out as null.
