@@ -37,7 +37,7 @@ namespace PelriTia
             // objectRect stays as it was.
             Rect rect1 = objectRect;
             rect1.Intersect(rect2);
-            return rect1.Width * rect1.Height;
+            return rect1.IsEmpty ? 0 : rect1.Width * rect1.Height;
         }
 
 
