@@ -57,7 +57,7 @@ namespace PelriTia
 
                     }
                     
-                    processedText += conditionalHTMLTableRowFromRowDataBoolean(node, "./Storage/Remote/@type", "External Storage Type:");
+                    processedText += conditionalHTMLTableRowFromRowData(node, "./Storage/Remote/@type", "External Storage Type:");
                     processedText += conditionalHTMLTableRowFromRowData(node, "./Storage/Remote/@relativeTo", "Relative To:");
                     processedText += conditionalHTMLTableRowFromRowData(node, "./Storage/Remote/Location/Calculation/@table", "External Path Table:");
                     processedText += conditionalHTMLTableRowFromRowData(node, "./Storage/Remote/Location/Calculation", "External Path Calculation:");
