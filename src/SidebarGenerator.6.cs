@@ -838,7 +838,7 @@ namespace PelriTia
                                     sidebarContent = sidebarContent + conditionalHTMLTableRowFromLabelAndContent("Update Entry Options?:", xmlNode.xmlStringByXPath("./SerialNumbers/@UpdateEntryOptions"));
                                     break;
                                 case "Calculation":
-                                    sidebarContent = sidebarContent + conditionalHTMLTableRowFromLabelAndCalculation("Calculation:", xmlNode.xmlStringByXPath("./Calculation/@value"));
+                                    sidebarContent = sidebarContent + conditionalHTMLTableRowFromLabelAndCalculation("Calculation:", xmlNode.xmlStringByXPath("./Calculation"));
                                     break;
                                 case "None":
                                     break;
