@@ -278,12 +278,12 @@ namespace PelriTia
 
                     // Reads the value by reflection, using the binding's top-level path. A nested
                     // path or a missing property gives an empty field. A property whose value is
-                    // null throws on ToString.
+                    // null also gives an empty field.
                     var property = item.GetType().GetProperty(path);
                     
                     if (property != null)
                     {
-                record.Add(FormatCSVField(property.GetValue(item, null).ToString()));
+                record.Add(FormatCSVField(Convert.ToString(property.GetValue(item, null)) ?? ""));
                         Trace.WriteLine("\t--Attempting to export column path'" + path + "'.  Auto-Grabbed");
                     }
                     else
@@ -605,17 +605,17 @@ namespace PelriTia
                                 var originalDocument = getXMLDocumentFromFileDictionary(this.summaryFilePathOriginal, originalRelativePath);
                                 var modifiedDocument = getXMLDocumentFromFileDictionary(this.summaryFilePathModified, modifiedRelativePath);
 
-                                if (originalDocument == null)
+                                if (originalDocument == null || originalDocument.DocumentElement == null)
                                 {
                                     Trace.WriteLine(" --BUSTED DOCUMENT - ORIGINAL: " + originalName);
                                 }
 
-                                if (modifiedDocument == null)
+                                if (modifiedDocument == null || modifiedDocument.DocumentElement == null)
                                 {
                                     Trace.WriteLine(" --BUSTED DOCUMENT - MODIFIED: " + modifiedName);
                                 }
 
-                                if (originalDocument != null && modifiedDocument != null)
+                                if (originalDocument != null && modifiedDocument != null && originalDocument.DocumentElement != null && modifiedDocument.DocumentElement != null)
                             {
                                 processor.checkMatchingDocuments(originalDocument, modifiedDocument);
 
@@ -798,6 +798,7 @@ namespace PelriTia
             catch (System.OutOfMemoryException)
             {
                 Trace.WriteLine("Not enough memory to load file - " + path);
+                MessageBox.Show("Not enough memory to load file -> " + path);
 
             }
             catch
@@ -806,7 +807,17 @@ namespace PelriTia
                 // XML does not allow. If there are any, they are removed before parsing again. If
                 // parsing still fails, the user is told.
                 Trace.WriteLine("XML Formatting load problem.  Attempting workaround");
-                String sourceFile = System.IO.File.ReadAllText(path);
+                String sourceFile;
+                try
+                {
+                    sourceFile = System.IO.File.ReadAllText(path);
+                }
+                catch
+                {
+                    Trace.WriteLine("Unable to read file - " + path);
+                    MessageBox.Show("File could not be read -> " + path);
+                    return xmlDocument;
+                }
                 if (DiffWindow.IsValidXmlString(sourceFile))
                 {
                     try
