@@ -17,8 +17,8 @@ namespace PelriTia.Tests
             return doc;
         }
 
-        // Modified.xml differs from Original.xml by an added field, a deleted layout, a renamed
-        // value-list item, an edited script step and an added script step.
+        // Modified.xml differs from Original.xml by a window trigger's script, an added field, a
+        // deleted layout, a renamed value-list item, an edited script step and an added script step.
         [Fact]
         public void CheckMatchingDocumentsReportsEachChange()
         {
@@ -27,6 +27,7 @@ namespace PelriTia.Tests
 
             var rows = processor.singleFileResultsArray.Select(m => string.Join(" | ", m.mismatchType, m.messageText, m.messageFile, m.messageInterface, m.messageLocation));
             Assert.Equal(new[] {
+                "NewCreated | Window Trigger 'OnFirstWindowOpen' changed from script 'Startup' to script 'Welcome' | Contacts.fmp12 | File Options | SCRIPT:Welcome",
                 "NewCreated | Modified Field was created: Email | Contacts.fmp12 | Field Definitions | BASETABLE:People/FIELD:Email",
                 "ChangedContent | Text changed from 'Red\nBlue' to 'Red\nNavy' | Contacts.fmp12 | Value Lists | VALUELIST:Colors",
                 "OriginalDeleted | Original Layout was deleted: Detail | Contacts.fmp12 | Layouts | LAYOUT:Detail",

@@ -143,14 +143,32 @@ namespace PelriTia.Tests
             var steps = crawler.relationalStepsBetween("Alpha.fmp12", "Contacts", "Invoice_Contacts");
             Assert.True(steps.success);
             Assert.Equal(2, steps.stepDepth);
+            // The hop into Invoices is sorted.
+            Assert.Equal(1, steps.sortCount);
             Assert.False(crawler.relationalStepsBetween("Alpha.fmp12", "Contacts", "Nowhere").success);
+        }
+
+        [Fact]
+        public void CalculationWithABrokenPathStaysBustedAfterAGlobalReference()
+        {
+            var calculations = children(fileQuery("Alpha.fmp12", "Calculations (flat)(Slow)"));
+            var fullName = calculations.First(obj => obj.xmlNode.InnerText.Contains("Archive::Note"));
+            Assert.Equal("True", fullName.detailData["CALC_BustedReference"]);
+        }
+
+        [Fact]
+        public void IndirectionSourcesListEachGroupOnce()
+        {
+            var names = children(fileQuery("Alpha.fmp12", "Indirection Sources (Slow)")).Select(obj => obj.name).ToList();
+            Assert.Equal(names.Distinct(), names);
         }
 
         [Fact]
         public void CyclomaticComplexityCountsIfBranches()
         {
             var alpha = TestReport.FileNode(queryController, "Alpha.fmp12");
-            Assert.Equal(1, CyclomaticComplexity.calculateCyclomaticComplexity(alpha.xmlNodeByXPath("//Script[@name='Helper']")));
+            // Helper ends with an Exit Script step, which counts the same as running off its end.
+            Assert.Equal(1, CyclomaticComplexity.calculateCyclomaticComplexity(alpha.xmlNodeByXPath("//ScriptCatalog/Script[@name='Helper']")));
             Assert.Equal(2, CyclomaticComplexity.calculateCyclomaticComplexity(alpha.xmlNodeByXPath("//Script[@name='Main']")));
         }
 
