@@ -7,8 +7,8 @@ namespace PelriTia.Tests
 {
     /// <summary>
     /// Loads a report from Data/ into a QueryController the way the import does
-    /// (MainWindow.4.xaml.cs processFilesAsynchronously, buildTableOccurrenceMap), which can't be
-    /// constructed here.
+    /// (MainWindow.ExportSearchAndImport.xaml.cs processFilesAsynchronously,
+    /// buildTableOccurrenceMap), which can't be constructed here.
     /// </summary>
     internal static class TestReport
     {
