@@ -580,14 +580,14 @@ namespace PelriTia
                         var originalRelativePath = currentOriginalFile.filelink.Replace(".//", "");
                         var modifiedRelativePath = currentModifiedFile.filelink.Replace(".//", "");
 
-                        var originalWhoosa = DiffWindow.ChangeFilename(this.summaryFilePathOriginal, originalRelativePath);
-                        var modifiedWhoosa = DiffWindow.ChangeFilename(this.summaryFilePathModified, modifiedRelativePath);
+                        var originalFilePath = DiffWindow.ChangeFilename(this.summaryFilePathOriginal, originalRelativePath);
+                        var modifiedFilePath = DiffWindow.ChangeFilename(this.summaryFilePathModified, modifiedRelativePath);
 
 
                             // Both summaries resolve to the same backing DDR, so the comparison
                             // would be the file against itself. The user is warned, but the
                             // comparison still runs.
-                            if (originalWhoosa == modifiedWhoosa)
+                            if (originalFilePath == modifiedFilePath)
                             {
                                 BrokenNodeMatch warningMatch = new BrokenNodeMatch(source: null, destination: null, type: XMLNodeMismatchType.MissingFile, message: "While the summary files are different, they both point to the same backing DDR file specific to file '" + currentModifiedFile.filename + "'.  You should export your 2 DDRs to different folders to resolve.");
                                     warningMatch.messageFile = currentModifiedFile.filename;
