@@ -126,7 +126,7 @@ namespace PelriTia
         void wc_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             Trace.WriteLine(string.Format("FILE DOWNLOAD PROGRESS -> {0}", e.ProgressPercentage));
-            progressBar.Value = (double)e.ProgressPercentage;
+            progressBar.Value = e.ProgressPercentage;
             progressBarText.Text = String.Format("{0}%", progressBar.Value);
         }
 

@@ -18,7 +18,7 @@ namespace PelriTia
         /// </summary>
         Rect smallerRectHorizontal(Rect theRect, int segments, int segment)
         {
-            return new Rect((double)theRect.X + (((double)theRect.Width / (double)segments) * (double)segment), theRect.Y, ((double)theRect.Width / (double)segments), theRect.Height);
+            return new Rect(theRect.X + ((theRect.Width / segments) * segment), theRect.Y, (theRect.Width / segments), theRect.Height);
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace PelriTia
         /// </summary>
         Rect smallerRectVertical(Rect theRect, int segments, int segment)
         {
-            return new Rect(theRect.X, (double)theRect.Y + (((double)theRect.Height / (double)segments) * (double)segment), theRect.Width, ((double)theRect.Height / (double)segments));
+            return new Rect(theRect.X, theRect.Y + ((theRect.Height / segments) * segment), theRect.Width, (theRect.Height / segments));
         }
 
         Double rectIntersectArea(Rect objectRect, Rect rect2)
