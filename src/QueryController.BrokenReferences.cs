@@ -95,12 +95,13 @@ namespace PelriTia
                                 } else {
                                     collectedBrowserItemGroups[relevantWhole] = collectedBrowserItemGroups[relevantWhole].Merge(browserItems);
                                 }
+                                // Filed already, so the WindowTriggers check below does not add it again.
+                                continue;
                             }
                         }
                     }
-                    // This check runs for every node, not only Trigger nodes; a Trigger that was
-                    // already added above because its text matches is not added again here.
-                    if (node.SYTERIAParent().Name == "WindowTriggers" && !(node.Name == "Trigger" && node.InnerText != null && node.InnerText.Replace("\\\"", " ").Contains(allRequiredKeys[4]))) {
+                    // This check runs for every node, not only Trigger nodes.
+                    if (node.SYTERIAParent().Name == "WindowTriggers") {
                         var browserItems = convertNodeArrayToBrowserItemArray(new List<XmlNode> { node });
                         var dictKey = allRequiredKeys[4];
                         if (collectedBrowserItemGroups[dictKey] == null) {
@@ -206,31 +207,6 @@ namespace PelriTia
                 foreach (var node in flatMatchingXPathNodes) {
                     var key = "Layout Missing Backing Table Occurrence";
                     var browserItems = buildNewArrayFromNodeArray(new List<XmlNode> { node }, XMLQueryType.Layout);
-                    foreach (var bi in browserItems) { bi.detailData.union(detailDataForBrowserItem(bi)); }
-                    if (baseNodes.Count > 1) { foreach (var bi in browserItems) { bi.detailData["AGGREGATE_FileName"] = baseNodeFileName; } }
-                    if (squatReferenceTypeArray.ContainsKey(key)) {
-                        squatReferenceTypeArray[key] = squatReferenceTypeArray[key].Merge(browserItems);
-                    }
-                    else { squatReferenceTypeArray[key] = browserItems; }
-                }
-                componentArraysByCategory.Add(squatReferenceTypeArray);
-                squatReferenceTypeArray = new Dictionary<String, ObservableCollection<BrowserItem>>();
-
-                // This repeats the calculation query above; calculations already recorded there
-                // for this file are skipped.
-                flatMatchingXPathNodes = baseNode.nodeArrayForPath(""
-                    + "/FMPReport/File/BaseTableCatalog/BaseTable/FieldCatalog/Field/Calculation[@table=''] | "
-                    + "/FMPReport/File/BaseTableCatalog/BaseTable/FieldCatalog/Field/AutoEnter/"
-                    + "Calculation[@table=''] | "
-                    + "/FMPReport/File/BaseTableCatalog/BaseTable/FieldCatalog/Field/Validation/"
-                    + "Calculation[@table='']"
-                    );
-                flatMatchingXPathNodes = translateNodeArray(flatMatchingXPathNodes);
-                flatMatchingXPathNodes = dedupeNodeArray(flatMatchingXPathNodes);
-                foreach (var node in flatMatchingXPathNodes) {
-                    var key = "Calculation Context From Missing Table Occurrence";
-                    if (componentArraysByCategory[componentArraysByCategory.Count - 2].ContainsKey(key)) { continue; }
-                    var browserItems = buildNewArrayFromNodeArray(new List<XmlNode> { node }, XMLQueryType.TableField);
                     foreach (var bi in browserItems) { bi.detailData.union(detailDataForBrowserItem(bi)); }
                     if (baseNodes.Count > 1) { foreach (var bi in browserItems) { bi.detailData["AGGREGATE_FileName"] = baseNodeFileName; } }
                     if (squatReferenceTypeArray.ContainsKey(key)) {
