@@ -605,17 +605,17 @@ namespace PelriTia
                                 var originalDocument = getXMLDocumentFromFileDictionary(this.summaryFilePathOriginal, originalRelativePath);
                                 var modifiedDocument = getXMLDocumentFromFileDictionary(this.summaryFilePathModified, modifiedRelativePath);
 
-                                if (originalDocument == null || originalDocument.DocumentElement == null)
+                                if (originalDocument?.DocumentElement == null)
                                 {
                                     Trace.WriteLine(" --BUSTED DOCUMENT - ORIGINAL: " + originalName);
                                 }
 
-                                if (modifiedDocument == null || modifiedDocument.DocumentElement == null)
+                                if (modifiedDocument?.DocumentElement == null)
                                 {
                                     Trace.WriteLine(" --BUSTED DOCUMENT - MODIFIED: " + modifiedName);
                                 }
 
-                                if (originalDocument != null && modifiedDocument != null && originalDocument.DocumentElement != null && modifiedDocument.DocumentElement != null)
+                                if (originalDocument?.DocumentElement != null && modifiedDocument?.DocumentElement != null)
                             {
                                 processor.checkMatchingDocuments(originalDocument, modifiedDocument);
 
