@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml;
 using System.IO;
 using System.Text;
+using System.Web;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -182,15 +183,14 @@ namespace PelriTia
         {
             Trace.WriteLine("---------------------------------------------------------buildHTMLWithJSON");
 
-       		// Backslashes are swapped for a look-alike character because the JSON is spliced
-       		// inside a single-quoted JavaScript string literal, where an escaped backslash pair
-       		// would be reinterpreted by the script parser. The swap works on each doubled
-       		// backslash, so a sequence of two becomes one look-alike glyph.
-       		string adjustedJSON = json.Replace(@"\\", @"⧵"); // you can't put backslashes into the JSON from here, so a homoglyph is used as a replacement
+       		// The JSON is spliced inside a single-quoted JavaScript string literal, so it is
+       		// escaped as a JavaScript string and the page reads back the JSON text unchanged.
+       		// Each doubled backslash is first swapped for one look-alike glyph, as the page has
+       		// always shown it.
+       		string adjustedJSON = HttpUtility.JavaScriptStringEncode(json.Replace(@"\\", @"⧵"));
         	// This substitution only takes effect if the loaded template still contains the exact
         	// placeholder text with empty quotes; if the template changes its spacing or quote
-        	// style, the page renders with no data and no error is raised. A single quote inside
-        	// the JSON would also end the literal early.
+        	// style, the page renders with no data and no error is raised.
         	string updatedViewableContents = resultsWebViewContent.Replace("var swiftjson = '';", "var swiftjson = '" + adjustedJSON + "';");
         	setResultsWebViewContents(updatedViewableContents);
         }
