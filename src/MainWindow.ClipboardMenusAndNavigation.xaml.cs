@@ -217,14 +217,14 @@ namespace PelriTia
                 string rebuiltMenuItemList = String.Format("<MenuItemList  membercount=\"{0}\">{1}</MenuItemList>", menuItemsCount, menuItemsText);
 
                 // do also for <Options> and <Conditions>
-                string interimText2 = theNode.xmlNodeByXPath("./Options").OuterXml;
+                string interimText2 = theNode.xmlNodeByXPath("./Options")?.OuterXml;
                 if (interimText2 != null)
                 {
                     interimText2 = convertDisplayCalcToChunkList(interimText2);
                     interimText1 = replaceFromStartTagThroughEndTag(interimText1, "<Options>", "</Options>", interimText2);
                 }
 
-                string interimText3 = theNode.xmlNodeByXPath("./Conditions").OuterXml;
+                string interimText3 = theNode.xmlNodeByXPath("./Conditions")?.OuterXml;
                 if (interimText3 != null)
                 {
                     interimText3 = convertDisplayCalcToChunkList(interimText3);
@@ -380,8 +380,8 @@ namespace PelriTia
                 {
                     interimText1 = interimText1.Replace(commentStart + interimText2Group + commentEnd, "");
                     // The first <Comment> element's text moves into a comment attribute on
-                    // <CustomMenuSet>.
-                    interimText1 = interimText1.Replace("<CustomMenuSet ", "<CustomMenuSet comment=\"" + interimText2Group + "\" ");
+                    // <CustomMenuSet>, its double quotes escaped for the attribute.
+                    interimText1 = interimText1.Replace("<CustomMenuSet ", "<CustomMenuSet comment=\"" + interimText2Group.Replace("\"", "&quot;") + "\" ");
                 }
 
                 // do an list membercount injection for <CustomMenuList>
